@@ -1,0 +1,10 @@
+public class BridgeConstructorGamersNetwork : TordeRel.GamersNetwork.GamersNetwork
+{
+	public enum AndroidGamersNetworkImplementation
+	{
+		GooglePlayGameServices,
+		AmazonGameCircle
+	}
+
+	public AndroidGamersNetworkImplementation androidImplementation;
+}

@@ -1,0 +1,7 @@
+namespace TordeRel.AdProvider
+{
+	public enum AdLocation
+	{
+		Startup
+	}
+}

@@ -1,0 +1,7 @@
+public enum BridgeLinkType
+{
+	Wood,
+	Steel,
+	Concrete,
+	Cable
+}

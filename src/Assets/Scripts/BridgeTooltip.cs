@@ -1,0 +1,7 @@
+public class BridgeTooltip
+{
+	public enum Tip
+	{
+		None
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Chartboost ad-network adapter: never has an ad; the base class logs what was asked.
+using TordeRel.AdProvider;
+
+public class AdProviderImplementation_Chartboost : AdProviderImplementationBase
+{
+}

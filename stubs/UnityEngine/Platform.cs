@@ -1,0 +1,226 @@
+// Stand-in for Unity's engine (UnityEngine): time, logging, application, screen, player prefs, input, Android bridge, attributes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; internal set; }
+		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float timeScale { get; set; } = 1;
+		public static int frameCount { get; internal set; }
+	}
+
+	public static class Debug
+	{
+		public static bool isDebugBuild => false;
+		public static void Log(object message) { Engine.Print("Log", message); }
+		public static void LogWarning(object message) { Engine.Print("Warning", message); }
+		public static void LogError(object message) { Engine.Print("Error", message); }
+		public static void LogException(Exception e) { Engine.Print("Error", e.GetType().Name + ": " + e.Message); }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+	}
+
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum SystemLanguage { Chinese, Dutch, English, French, German, Italian, Japanese, Korean, Polish, Portuguese, Russian, Spanish, Turkish, Unknown }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public static class Application
+	{
+		public static bool isEditor => false;
+		public static bool isMobilePlatform => false;
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		public static string persistentDataPath => Engine.dataPath;
+		public static string dataPath => AppContext.BaseDirectory;
+		public static string version => "1.2.1";
+		public static int targetFrameRate { get; set; } = -1;
+		public static SystemLanguage systemLanguage => SystemLanguage.English;
+		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+		public static void Quit()
+		{
+			Debug.Log("Application.Quit");
+			Engine.quitRequested = true;
+		}
+	}
+
+	public static class QualitySettings
+	{
+		public static int maxQueuedFrames { get; set; } = 2;
+	}
+
+	public struct Resolution
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public int refreshRate { get; set; }
+	}
+
+	public static class Screen
+	{
+		public static int width => 1024;
+		public static int height => 768;
+		public static float dpi => 0;
+		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel => "PC";
+		public static string operatingSystem => Environment.OSVersion.ToString();
+		public static string deviceUniqueIdentifier => Environment.MachineName;
+	}
+
+	// Kept in PlayerPrefs.txt in Engine.dataPath, one "key<TAB>type<TAB>value" a line.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> _prefs;
+
+		static string FilePath => Path.Combine(Engine.dataPath, "PlayerPrefs.txt");
+
+		internal static void Unload() { _prefs = null; }
+
+		static Dictionary<string, object> Prefs
+		{
+			get
+			{
+				if (_prefs == null)
+				{
+					_prefs = new Dictionary<string, object>();
+					if (File.Exists(FilePath))
+					{
+						foreach (string line in File.ReadAllLines(FilePath))
+						{
+							string[] p = line.Split('\t');
+							if (p.Length == 3)
+							{
+								_prefs[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : Uri.UnescapeDataString(p[2]);
+							}
+						}
+					}
+				}
+				return _prefs;
+			}
+		}
+
+		static T Get<T>(string key, T defaultValue) => Prefs.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
+
+		static void Set(string key, object value)
+		{
+			Prefs[key] = value;
+			Save();
+		}
+
+		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
+		public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
+		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static bool HasKey(string key) => Prefs.ContainsKey(key);
+		public static void DeleteKey(string key) { if (Prefs.Remove(key)) { Save(); } }
+		public static void DeleteAll() { Prefs.Clear(); Save(); }
+
+		public static void Save()
+		{
+			File.WriteAllLines(FilePath, Prefs.Select(p => p.Key + "\t" + (p.Value is int i ? "i\t" + i.ToString(CultureInfo.InvariantCulture) : p.Value is float f ? "f\t" + f.ToString("R", CultureInfo.InvariantCulture) : "s\t" + Uri.EscapeDataString((string)p.Value))));
+		}
+	}
+
+	public enum KeyCode
+	{
+		None, Backspace, Tab, Return, Escape, Space, Delete,
+		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow, DownArrow, RightArrow, LeftArrow,
+		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+		Mouse0, Mouse1, Mouse2
+	}
+
+	// State set by the host through Engine.Set...; edges computed at the start of each Engine.Step.
+	public static class Input
+	{
+		internal static Vector3 _mouse;
+		internal static bool[] _held = new bool[3], _was = new bool[3], _down = new bool[3], _up = new bool[3];
+		internal static HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _keysWas = new HashSet<KeyCode>(), _keysDown = new HashSet<KeyCode>(), _keysUp = new HashSet<KeyCode>();
+		internal static float _scroll;
+
+		internal static void NewFrame()
+		{
+			for (int b = 0; b < 3; b++)
+			{
+				_down[b] = _held[b] && !_was[b];
+				_up[b] = !_held[b] && _was[b];
+				_was[b] = _held[b];
+			}
+			_keysDown = new HashSet<KeyCode>(_keys.Except(_keysWas));
+			_keysUp = new HashSet<KeyCode>(_keysWas.Except(_keys));
+			_keysWas = new HashSet<KeyCode>(_keys);
+		}
+
+		internal static void EndFrame()
+		{
+			_scroll = 0;
+			Array.Clear(_down);
+			Array.Clear(_up);
+			_keysDown.Clear();
+			_keysUp.Clear();
+		}
+
+		internal static void Clear()
+		{
+			EndFrame();
+			_mouse = Vector3.zero;
+			Array.Clear(_held);
+			Array.Clear(_was);
+			_keys.Clear();
+			_keysWas.Clear();
+		}
+
+		public static Vector3 mousePosition => _mouse;
+		public static bool mousePresent => true;
+		public static bool multiTouchEnabled { get; set; }
+		public static int touchCount => 0;
+		public static bool anyKeyDown => _keysDown.Count > 0 || _down.Any(d => d);
+		public static bool GetMouseButton(int button) => _held[button];
+		public static bool GetMouseButtonDown(int button) => _down[button];
+		public static bool GetMouseButtonUp(int button) => _up[button];
+		public static bool GetKey(KeyCode key) => _keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
+		public static bool GetKeyUp(KeyCode key) => _keysUp.Contains(key);
+		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? _scroll : 0;
+	}
+
+	// There is no Java VM here: every Java class or object fails to load.
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { throw new Exception("no Java VM here"); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+	public sealed class HideInInspector : Attribute { }
+	public sealed class SerializeField : Attribute { }
+	public sealed class ExecuteInEditMode : Attribute { }
+	public sealed class DisallowMultipleComponent : Attribute { }
+	public sealed class Multiline : Attribute { }
+	public sealed class TextArea : Attribute { }
+	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+	public sealed class Tooltip : Attribute { public Tooltip(string tooltip) { } }
+	public sealed class Header : Attribute { public Header(string header) { } }
+	public sealed class Range : Attribute { public Range(float min, float max) { } }
+}
