@@ -92,7 +92,8 @@ namespace UnityEngine
 			Time.frameCount++;
 			Input.NewFrame();
 			Run("FixedUpdate");
-			foreach (MonoBehaviour mb in Live<MonoBehaviour>(false))
+			// like Unity's usual order, the latest created (children after parents) start first
+			foreach (MonoBehaviour mb in Enumerable.Reverse(Live<MonoBehaviour>(false)))
 			{
 				if (!mb._started && mb._awake && mb.isActiveAndEnabled && !mb._destroyed)
 				{
