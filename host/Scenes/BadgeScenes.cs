@@ -25,7 +25,7 @@ public static class BadgeScenes
 		}
 	}
 
-	// The region's screen shows the badges of the level last chosen (level 0 at first).
+	// The region's screen shows the badges of the level last chosen (level 0 at first); a tap closes them.
 	static void Region(int r)
 	{
 		Transform root = TitleScreen("Region" + r, "Region " + (r + 1));
@@ -47,6 +47,7 @@ public static class BadgeScenes
 		BadgeMenu menu = go.AddComponent<BadgeMenu>();
 		menu.region = r;
 		menu.level = l;
+		menu.registerFingerEvents = true;
 		go.AddComponent<ClickableObject>();
 		Transform t = go.transform;
 		Label(t, "LevelName", 0, 130, "Level " + (l + 1));

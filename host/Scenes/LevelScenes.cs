@@ -92,7 +92,10 @@ public static class LevelScenes
 		ingame.carDriveButton = Highlighted(Button(simulate, "CarButton", -240, 340), glow, highlight).transform;
 		ingame.truckDriveButton = Highlighted(Button(simulate, "TruckButton", -160, 340), glow, highlight).transform;
 		ingame.pauseButtonGameObject = Button(simulate, "PauseButton", -80, 340).gameObject;
-		ingame.stressButtonGameObject = Button(simulate, "StressButton", 0, 340).gameObject;
+		if (BridgeConstructorApplication.Instance.isStressButtonAvailable)
+		{
+			ingame.stressButtonGameObject = Button(simulate, "StressButton", 0, 340).gameObject;
+		}
 		Button(simulate, "EditButton", 80, 340);
 		StressVisualization stress = Label(simulate, "StressVisualization", 200, 340, "").gameObject.AddComponent<StressVisualization>();
 		stress.save = Color.green;
@@ -181,10 +184,11 @@ public static class LevelScenes
 
 	static Transform FoldoutButton(Transform foldout, string name)
 	{
-		GameObject go = Sprite(foldout, name, 0, 250, "foldout_open", "foldout_close", "foldout_active").gameObject;
+		GameObject go = Sprite(foldout, name, 0, 250, "foldout_button", "foldout_active").gameObject;
 		Box(go, 60, 40);
 		go.AddComponent<ButtonActiveVisualization>().buttonActiveID = "foldout_active";
-		FoldoutArrowToggleVisualization arrow = go.AddComponent<FoldoutArrowToggleVisualization>();
+		// the arrow is its own sprite: the button's sprite goes back to its own after a press
+		FoldoutArrowToggleVisualization arrow = Sprite(go.transform, "Arrow", 0, 0, "foldout_open", "foldout_close").gameObject.AddComponent<FoldoutArrowToggleVisualization>();
 		arrow.foldoutOpenID = "foldout_open";
 		arrow.foldoutCloseID = "foldout_close";
 		return go.transform;

@@ -15,7 +15,7 @@ public static class MenuScenes
 		Engine.RegisterScene("DemoSplashScreen", DemoSplashScreen);
 	}
 
-	static void StartMenu()
+	public static void StartMenu()
 	{
 		MainCamera();
 		GuiCamera();

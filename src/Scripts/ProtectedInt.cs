@@ -1,6 +1,6 @@
 using ProtoBuf;
 
-// Tamper-checked int: keeps the value and a check value (value XOR key).
+// Tamper-checked int: keeps the value and a check value (value XOR key); a value that fails the check reads as 0.
 [ProtoContract]
 public class ProtectedInt
 {
@@ -13,8 +13,9 @@ public class ProtectedInt
 
 	public bool Get(out int value)
 	{
-		value = _value;
-		return (_value ^ KEY) == _check;
+		bool valid = (_value ^ KEY) == _check;
+		value = valid ? _value : 0;
+		return valid;
 	}
 
 	public void Set(int value)

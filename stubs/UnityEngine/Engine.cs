@@ -121,6 +121,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			_roots.Concat(_prefabs).ToList().ForEach(DestroyNow);
+			_roots.Clear();
+			_prefabs.Clear();
 			_coroutines.Clear();
 			_toDestroy.Clear();
 			_toWake.Clear();

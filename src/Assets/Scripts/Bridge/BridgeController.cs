@@ -133,10 +133,16 @@ public class BridgeController : SingletonMonoBehaviour<BridgeController>
 		link.type = data.type;
 		link.posFrom = data.posFrom;
 		link.posTo = data.posTo;
-		Vector2 span = data.posTo - data.posFrom;
-		link.transform.position = CoordWorld((data.posFrom + data.posTo) / 2f);
-		link.transform.localScale = new Vector3(Mathf.Max(Mathf.Abs(span.x), LINK_THICKNESS), Mathf.Max(Mathf.Abs(span.y), LINK_THICKNESS), LINK_THICKNESS);
+		_PlaceLink(link);
 		_links.Add(link);
+	}
+
+	// puts a link where it was built (the simulation may have moved it)
+	private void _PlaceLink(BridgeLink link)
+	{
+		Vector2 span = link.posTo - link.posFrom;
+		link.transform.position = CoordWorld((link.posFrom + link.posTo) / 2f);
+		link.transform.localScale = new Vector3(Mathf.Max(Mathf.Abs(span.x), LINK_THICKNESS), Mathf.Max(Mathf.Abs(span.y), LINK_THICKNESS), LINK_THICKNESS);
 	}
 
 	private void _RemoveLink(BridgeLink link)
@@ -344,6 +350,7 @@ public class BridgeController : SingletonMonoBehaviour<BridgeController>
 				Destroy(j);
 			}
 			l.EnableRigidbody(false, false);
+			_PlaceLink(l);
 		}
 		isSimulating = false;
 		isSimulationPaused = false;

@@ -15,12 +15,26 @@ public class GameInputController : MonoBehaviour
 
 	private BridgeController _brCtrl;
 	private bool _isPlacing;
+	// pressed on a joint: the drag that follows places an element (Ingame shows the crosshair at its begin)
+	private bool _isPressedOnJoint;
 	private Vector2 _startPos;
 	private Vector2 _endPos;
 
 	private void Awake()
 	{
 		_brCtrl = GetComponent<BridgeController>();
+	}
+
+	private void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			_isPressedOnJoint = PrepareStartBuildingElement(Input.mousePosition);
+		}
+		else if (!Input.GetMouseButton(0))
+		{
+			_isPressedOnJoint = false;
+		}
 	}
 
 	public bool IsCursorPosOnPlaneValid
@@ -53,7 +67,7 @@ public class GameInputController : MonoBehaviour
 
 	public bool IsPlacingElement()
 	{
-		return _isPlacing;
+		return _isPlacing || _isPressedOnJoint;
 	}
 
 	public bool IsPlacingElementInBuildMode()
@@ -77,6 +91,7 @@ public class GameInputController : MonoBehaviour
 	{
 		_isPlacing = true;
 		_endPos = _startPos;
+		_SelectLinksAtStart(true);
 	}
 
 	// the grid point nearest to the pointer within a link's reach of the start
@@ -101,6 +116,7 @@ public class GameInputController : MonoBehaviour
 
 	public void EndBuildingElement(Vector2 screenPosition)
 	{
+		_isPressedOnJoint = false;
 		if (!_isPlacing)
 		{
 			return;
@@ -111,12 +127,30 @@ public class GameInputController : MonoBehaviour
 			_brCtrl.AddLink(_brCtrl.currentBuildType.Value, _startPos, _endPos);
 		}
 		lastBuildPos = _endPos;
-		_isPlacing = false;
+		CancelBuild();
 	}
 
 	public void CancelBuild()
 	{
 		_isPlacing = false;
+		_isPressedOnJoint = false;
+		_SelectLinksAtStart(false);
+	}
+
+	// the links at the point a build starts from are selected while it lasts
+	private void _SelectLinksAtStart(bool select)
+	{
+		foreach (BridgeLink l in _brCtrl.GetLinkList(false))
+		{
+			if (select && (l.posFrom == _startPos || l.posTo == _startPos))
+			{
+				l.Select();
+			}
+			else
+			{
+				l.Deselect();
+			}
+		}
 	}
 
 	public void RemoveElement(Vector2 screenPosition)
