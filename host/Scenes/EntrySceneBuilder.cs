@@ -22,7 +22,7 @@ public static class EntrySceneBuilder
 		application.webURL = "www.example.com/bridgeconstructor";
 		application.isStressButtonAvailable = true;
 
-		app.AddComponent<PlayerProfile>();
+		app.AddComponent<PlayerProfile>().isDebugLogging = true;
 		BadgeManager badges = app.AddComponent<BadgeManager>();
 		badges.badgesRequiredForRegion = new int[] { 10, 40, 80, 120 };
 		for (int i = 0; i < badges.levelControllers.Length; i++)

@@ -42,6 +42,14 @@ public class PersistentProfile
 		}
 	}
 
+	// PlayerProfile logs the profile when isDebugLogging
+	public override string ToString()
+	{
+		int credits;
+		ingameCredits.Get(out credits);
+		return "saveGameVersion " + saveGameVersion + ", ingameCredits " + credits + ", cheatedBadges " + cheatedBadges + ", levels " + levelProfiles.Length;
+	}
+
 	public void Initialize(int numberOfRegions, int numberOfLevelsPerRegion)
 	{
 		saveGameVersion = CURRENT_SAVEGAME_VERSION;
