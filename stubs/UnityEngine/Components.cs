@@ -74,7 +74,6 @@ namespace UnityEngine
 	{
 		static readonly string[] _names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "GUI" };
 		public static int NameToLayer(string layerName) => Array.IndexOf(_names, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < _names.Length ? _names[layer] ?? "" : "";
 	}
 
 	public class Material : Object
@@ -120,20 +119,15 @@ namespace UnityEngine
 		public float mass { get; set; } = 1;
 		public bool isKinematic { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
-		public Vector3 velocity { get; set; }
 		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody { get; set; }
 		public float breakForce { get; set; } = Mathf.Infinity;
-		public float breakTorque { get; set; } = Mathf.Infinity;
 		public Vector3 anchor { get; set; }
-		public Vector3 connectedAnchor { get; set; }
 		public Vector3 currentForce => Vector3.zero;
-		public Vector3 currentTorque => Vector3.zero;
 	}
 
 	public class HingeJoint : Joint
@@ -151,10 +145,8 @@ namespace UnityEngine
 		public static Camera[] allCameras => Engine.Live<Camera>(false).Where(c => c.enabled).ToArray();
 		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5;
-		public float aspect => (float)Screen.width / Screen.height;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public void Render() { }
 

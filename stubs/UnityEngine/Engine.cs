@@ -46,10 +46,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static int SceneIndex(string name) => _scenes.Keys.ToList().IndexOf(name);
 		internal static void LoadScene(string name) { _pendingScene = name; }
 		public static void RegisterScene(string name, Action build) { _scenes[name] = build; }
-		public static void ClearScenes() { _scenes.Clear(); }
 		public static GameObject[] RootObjects() => _roots.ToArray();
 
 		public static void SetMousePosition(Vector3 pos) { Input._mouse = pos; }
@@ -578,8 +576,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex => Engine.SceneIndex(name);
-		public bool isLoaded => name == Engine._sceneName;
 		public GameObject[] GetRootGameObjects() => Engine.RootObjects().Where(r => !r._ddol).ToArray();
 	}
 

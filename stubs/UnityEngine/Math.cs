@@ -72,7 +72,6 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public static Quaternion identity => new Quaternion { w = 1 };
-		public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z, w = 1 };
 	}
 
 	public struct Color
@@ -80,10 +79,8 @@ namespace UnityEngine
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color x, Color y, float t)
 		{
@@ -129,11 +126,6 @@ namespace UnityEngine
 		public AnimationCurve(params Keyframe[] keys) { _keys = (Keyframe[])keys.Clone(); Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time)); }
 		public Keyframe[] keys { get => (Keyframe[])_keys.Clone(); set => _keys = new AnimationCurve(value)._keys; }
 		public int length => _keys.Length;
-		public int AddKey(float time, float value)
-		{
-			keys = _keys.Append(new Keyframe(time, value)).ToArray();
-			return Array.FindIndex(_keys, k => k.time == time);
-		}
 		public float Evaluate(float t)
 		{
 			if (_keys.Length == 0)
@@ -162,8 +154,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float PI = (float)Math.PI;
 		public const float Epsilon = float.Epsilon;
-		public const float Rad2Deg = 180f / PI;
-		public const float Deg2Rad = PI / 180f;
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static int Max(params int[] v) => v.Max();
@@ -185,10 +175,6 @@ namespace UnityEngine
 		public static float Round(float v) => (float)Math.Round(v, MidpointRounding.ToEven);
 		public static int RoundToInt(float v) => (int)Round(v);
 		public static float Floor(float v) => (float)Math.Floor(v);
-		public static int FloorToInt(float v) => (int)Math.Floor(v);
-		public static int CeilToInt(float v) => (int)Math.Ceiling(v);
-		public static float Sign(float v) => v >= 0 ? 1 : -1;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-35f);
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool _destroyed;
 
 		public virtual string name { get => _name; set => _name = value; }
-		public int GetInstanceID() => _id;
 		public override string ToString() => name;
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => _id;
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !IsNull(o);
 
 		public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.GameObjectOf(obj).transform.root.gameObject._ddol = true; }
 		public static Object Instantiate(Object original) => Engine.Clone(original, null);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
@@ -92,14 +90,6 @@ namespace UnityEngine
 			Engine._coroutines.Add(co);
 			Engine.Advance(co);
 			return co;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-			{
-				routine._done = true;
-			}
 		}
 
 		public void StopAllCoroutines()

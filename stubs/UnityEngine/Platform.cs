@@ -13,20 +13,16 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1;
 		public static int frameCount { get; internal set; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => false;
 		public static void Log(object message) { Engine.Print("Log", message); }
 		public static void LogWarning(object message) { Engine.Print("Warning", message); }
 		public static void LogError(object message) { Engine.Print("Error", message); }
 		public static void LogException(Exception e) { Engine.Print("Error", e.GetType().Name + ": " + e.Message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -76,34 +72,30 @@ namespace UnityEngine
 	{
 		public static string deviceModel => "PC";
 		public static string operatingSystem => Environment.OSVersion.ToString();
-		public static string deviceUniqueIdentifier => Environment.MachineName;
 	}
 
-	// Kept in PlayerPrefs.txt in Engine.dataPath, one "key<TAB>type<TAB>value" a line.
+	// Kept in PlayerPrefs.txt in Engine.dataPath, one "key<TAB>value" a line (the game keeps only ints).
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> _prefs;
+		static Dictionary<string, int> _prefs;
 
 		static string FilePath => Path.Combine(Engine.dataPath, "PlayerPrefs.txt");
 
 		internal static void Unload() { _prefs = null; }
 
-		static Dictionary<string, object> Prefs
+		static Dictionary<string, int> Prefs
 		{
 			get
 			{
 				if (_prefs == null)
 				{
-					_prefs = new Dictionary<string, object>();
+					_prefs = new Dictionary<string, int>();
 					if (File.Exists(FilePath))
 					{
 						foreach (string line in File.ReadAllLines(FilePath))
 						{
 							string[] p = line.Split('\t');
-							if (p.Length == 3)
-							{
-								_prefs[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : Uri.UnescapeDataString(p[2]);
-							}
+							_prefs[p[0]] = int.Parse(p[1], CultureInfo.InvariantCulture);
 						}
 					}
 				}
@@ -111,27 +103,14 @@ namespace UnityEngine
 			}
 		}
 
-		static T Get<T>(string key, T defaultValue) => Prefs.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
-
-		static void Set(string key, object value)
-		{
-			Prefs[key] = value;
-			Save();
-		}
-
-		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-		public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
-		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
+		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out int v) ? v : defaultValue;
+		public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 		public static void DeleteKey(string key) { if (Prefs.Remove(key)) { Save(); } }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 
 		public static void Save()
 		{
-			File.WriteAllLines(FilePath, Prefs.Select(p => p.Key + "\t" + (p.Value is int i ? "i\t" + i.ToString(CultureInfo.InvariantCulture) : p.Value is float f ? "f\t" + f.ToString("R", CultureInfo.InvariantCulture) : "s\t" + Uri.EscapeDataString((string)p.Value))));
+			File.WriteAllLines(FilePath, Prefs.Select(p => p.Key + "\t" + p.Value.ToString(CultureInfo.InvariantCulture)));
 		}
 	}
 
@@ -151,7 +130,7 @@ namespace UnityEngine
 	{
 		internal static Vector3 _mouse;
 		internal static bool[] _held = new bool[3], _was = new bool[3], _down = new bool[3], _up = new bool[3];
-		internal static HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _keysWas = new HashSet<KeyCode>(), _keysDown = new HashSet<KeyCode>(), _keysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _keysWas = new HashSet<KeyCode>(), _keysDown = new HashSet<KeyCode>();
 		internal static float _scroll;
 
 		internal static void NewFrame()
@@ -163,7 +142,6 @@ namespace UnityEngine
 				_was[b] = _held[b];
 			}
 			_keysDown = new HashSet<KeyCode>(_keys.Except(_keysWas));
-			_keysUp = new HashSet<KeyCode>(_keysWas.Except(_keys));
 			_keysWas = new HashSet<KeyCode>(_keys);
 		}
 
@@ -173,7 +151,6 @@ namespace UnityEngine
 			Array.Clear(_down);
 			Array.Clear(_up);
 			_keysDown.Clear();
-			_keysUp.Clear();
 		}
 
 		internal static void Clear()
@@ -188,15 +165,11 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition => _mouse;
 		public static bool mousePresent => true;
-		public static bool multiTouchEnabled { get; set; }
-		public static int touchCount => 0;
-		public static bool anyKeyDown => _keysDown.Count > 0 || _down.Any(d => d);
 		public static bool GetMouseButton(int button) => _held[button];
 		public static bool GetMouseButtonDown(int button) => _down[button];
 		public static bool GetMouseButtonUp(int button) => _up[button];
 		public static bool GetKey(KeyCode key) => _keys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => _keysUp.Contains(key);
 		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? _scroll : 0;
 	}
 
