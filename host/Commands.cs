@@ -99,7 +99,7 @@ public static class Commands
 		}
 	}
 
-	// runs at least one frame, then frames until the scene is the active one
+	// runs at least one frame, then frames until the scene is the active one and its objects have started
 	public static string RunUntilSceneIsActive(string scene)
 	{
 		for (int i = 0; i < MAX_LOAD_FRAMES; i++)
@@ -107,6 +107,7 @@ public static class Commands
 			Frames(1);
 			if (SceneManager.GetActiveScene().name == scene)
 			{
+				Frames(1);
 				return "";
 			}
 		}

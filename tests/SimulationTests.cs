@@ -239,8 +239,11 @@ public class SimulationTests : GameTest
 		Assert.Equal(Ingame.State.Load, State);
 		Assert.Single(LinkSpots());
 		Assert.False(Logged("[Error]"));
+		// a loaded bridge is built whatever the budget and has nothing to undo
+		Get<LevelController>().MoneyTotalAvailable = 400;
 		Run("press Slot1");
 		Assert.Equal(new float[] { -2, 2 }, LinkSpots());
+		Assert.False(Get<BridgeController>().CanUndoLastConstructionStep());
 		Assert.Equal(Ingame.State.Edit, State);
 		Run("press LoadButton");
 		Assert.Contains("Slot 2 (last)", Dump());

@@ -129,7 +129,7 @@ public class SavegameController : SingletonMonoBehaviour<SavegameController>
 		{
 			string[] v = line.Split(' ');
 			BridgeLinkType type = (BridgeLinkType)Enum.Parse(typeof(BridgeLinkType), v[0]);
-			bridgeController.AddLink(type, new Vector2(_ParseFloat(v[1]), _ParseFloat(v[2])), new Vector2(_ParseFloat(v[3]), _ParseFloat(v[4])));
+			bridgeController.LoadLink(type, new Vector2(_ParseFloat(v[1]), _ParseFloat(v[2])), new Vector2(_ParseFloat(v[3]), _ParseFloat(v[4])));
 		}
 		Debug.Log("Loaded bridge (" + lines.Length + " links): " + path);
 	}

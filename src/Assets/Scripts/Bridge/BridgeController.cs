@@ -126,6 +126,12 @@ public class BridgeController : SingletonMonoBehaviour<BridgeController>
 		_undo.Add(new UndoStep { added = true, data = data });
 	}
 
+	// a saved link: built whatever the budget, and not an undo step
+	public void LoadLink(BridgeLinkType type, Vector2 from, Vector2 to)
+	{
+		_BuildLink(new BridgeLinkSaveData { type = type, posFrom = from, posTo = to });
+	}
+
 	private void _BuildLink(BridgeLinkSaveData data)
 	{
 		BridgeLink link = Instantiate(linkPrefabs[(int)data.type]);
