@@ -169,8 +169,9 @@ public class ProfileTests : GameTest
 	public void Version2ProfileMovesRegions0To3IntoTheEightLevelLayout()
 	{
 		var old = new PersistentProfile();
-		old.Initialize(5, 6);
+		old.Initialize(4, 6);
 		old.saveGameVersion = 2;
+		old.ingameCredits.Set(9);
 		old.levelProfiles[3].maxScore = 300;
 		old.levelProfiles[6 + 2].vehiclePassedID = 2;
 		string bridge = Get<SavegameController>().GetSavegamePath(dataDir, 0, 3, 0) + ".bridge";
@@ -183,8 +184,14 @@ public class ProfileTests : GameTest
 		Assert.True(profile.IsTruckAccomplished(1, 5, false));
 		Assert.True(Get<SavegameController>().HasSavegame(0, 7, 0));
 		Assert.False(Get<SavegameController>().HasSavegame(0, 3, 0));
-		// the table's region-4 rows abort the upgrade here (see issue 4)
-		Assert.True(Logged("Invalid region/level: 4/0"));
+		// the upgrade runs to the end: version 4 with the free credits, no old folder left, not run again
+		Assert.False(Logged("[Error]") || Logged("Invalid region/level"));
+		Assert.Equal(4, Read(ProfilePath).saveGameVersion);
+		Assert.Equal(2, profile.ingameCredits);
+		Assert.Empty(Directory.GetDirectories(dataDir, "*_old"));
+		Log.Clear();
+		Restart();
+		Assert.False(Logged("Upgrading savegames"));
 	}
 
 	[Fact]

@@ -782,13 +782,6 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 		levelMatchTable.Add(new RegionAndLevel(3, 3), new RegionAndLevel(3, 5));
 		levelMatchTable.Add(new RegionAndLevel(3, 4), new RegionAndLevel(3, 6));
 		levelMatchTable.Add(new RegionAndLevel(3, 5), new RegionAndLevel(3, 7));
-		
-		levelMatchTable.Add(new RegionAndLevel(4, 0), new RegionAndLevel(4, 0));
-		levelMatchTable.Add(new RegionAndLevel(4, 1), new RegionAndLevel(4, 1));
-		levelMatchTable.Add(new RegionAndLevel(4, 2), new RegionAndLevel(4, 3));
-		levelMatchTable.Add(new RegionAndLevel(4, 3), new RegionAndLevel(4, 4));
-		levelMatchTable.Add(new RegionAndLevel(4, 4), new RegionAndLevel(4, 6));
-		levelMatchTable.Add(new RegionAndLevel(4, 5), new RegionAndLevel(4, 7));
 		return levelMatchTable;
 	}
 
