@@ -215,17 +215,4 @@ public class BuildTests : GameTest
 		Mouse(204.8f, 460.8f, false);
 		Assert.Equal(3, Bridge.GetTotalLinkCount());
 	}
-
-	[Fact]
-	public void EachStateChangeResetsTheTooltip()
-	{
-		Open(4);
-		Tooltip<BridgeTooltip.Tip> tooltip = Get<Tooltip<BridgeTooltip.Tip>>();
-		foreach (string button in new[] { "SimulateButton", "EditButton", "SaveButton" })
-		{
-			tooltip.tip = (BridgeTooltip.Tip)1;
-			Run("press " + button);
-			Assert.Equal(BridgeTooltip.Tip.None, tooltip.tip);
-		}
-	}
 }

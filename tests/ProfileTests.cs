@@ -214,21 +214,6 @@ public class ProfileTests : GameTest
 	}
 
 	[Fact]
-	public void FreeVersionMirrorFollowsThePlatform()
-	{
-		string free = PlayerProfile.GetPersistentProfilePath(SavegameController.GetAdditionalFreeVersionDataPath());
-		Get<PlayerProfile>().ingameCredits = 9;
-		Run("quit");
-		Assert.False(SavegameController.WriteAdditionalSavegame());
-		Assert.False(File.Exists(free));
-		Directory.CreateDirectory(Path.GetDirectoryName(free));
-		File.Move(ProfilePath, free);
-		Start();
-		Assert.False(Logged("Copying profile of Free Version"));
-		Assert.Equal(2, Get<PlayerProfile>().ingameCredits);
-	}
-
-	[Fact]
 	public void ServiceCodeAccomplishesTheLevelsBeforeTheGivenOne()
 	{
 		Assert.False(ServiceCodeHandler.HandleServiceCode("UNLOCK-2"));

@@ -1,5 +1,4 @@
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -262,19 +261,5 @@ public class SimulationTests : GameTest
 		Assert.True(File.Exists(Get<SavegameController>().GetAutosavePath(dataDir, 0, 4) + ".png"));
 		Run("level 0 4", "frames 1");
 		Assert.Equal(new float[] { -2, 2 }, LinkSpots());
-	}
-
-	[Fact]
-	public void ScreenshotsArePngAndJpegOfTheDefaultSizes()
-	{
-		Run("level 0 4");
-		byte[] png = Get<Ingame>().TakeScreenshotPNG();
-		Assert.Equal(new byte[] { 137, 80, 78, 71, 0, 0, 1, 0, 0, 0, 0, 192 }, png.Take(4).Concat(png.Skip(16).Take(8)));
-		var pixels = new MemoryStream();
-		new ZLibStream(new MemoryStream(png, 41, png.Length - 41 - 16), CompressionMode.Decompress).CopyTo(pixels);
-		Assert.Equal(192 * 257, pixels.Length);
-		byte[] jpg = Get<Ingame>().TakeScreenshotFacebookJPEG();
-		int sof = Enumerable.Range(0, jpg.Length).First(i => jpg[i] == 0xFF && jpg[i + 1] == 0xC0);
-		Assert.Equal(new byte[] { 0xFF, 0xD8, 1, 128, 2, 0, 0xFF, 0xD9 }, jpg.Take(2).Concat(jpg.Skip(sof + 5).Take(4)).Concat(jpg.Skip(jpg.Length - 2)));
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for ClockStone Audio Toolkit's AudioController: keeps which music and sounds play, music on/off and the volume, and logs them; no sound device.
+// Stand-in for ClockStone Audio Toolkit's AudioController: keeps which music and sounds play and music on/off, and logs them and the volume; no sound device.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class AudioController : MonoBehaviour
 	static bool _musicEnabled = true;
 
 	public static string currentMusic { get; private set; }
-	public static float globalVolume { get; private set; } = 1f;
 	public static readonly List<string> playedSounds = new List<string>();
 
 	public static object Play(string audioID)
@@ -46,6 +45,5 @@ public class AudioController : MonoBehaviour
 	public static void SetGlobalVolume(float volume)
 	{
 		Debug.Log("AudioController: volume " + volume);
-		globalVolume = volume;
 	}
 }

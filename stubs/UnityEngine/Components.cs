@@ -61,13 +61,6 @@ namespace UnityEngine
 			}
 			return hits.ToArray();
 		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
-		{
-			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
-			hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
-			return hits.Length > 0;
-		}
 	}
 
 	public struct LayerMask
@@ -134,10 +127,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class FixedJoint : Joint
-	{
-	}
-
 	// Every camera is orthographic, looking along +z from its position.
 	public class Camera : Behaviour
 	{
@@ -188,7 +177,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] => _states.FirstOrDefault(s => s.name == name);
 		public bool isPlaying => _states.Any(s => s.enabled);
-		public bool IsPlaying(string name) => this[name]?.enabled == true;
 		public void AddClip(string name, float length) { _states.Add(new AnimationState { name = name, length = length }); }
 
 		public bool Play() => _states.Count > 0 && Play(_states[0].name);
@@ -203,7 +191,6 @@ namespace UnityEngine
 			return s != null;
 		}
 
-		public void Stop() { _states.ForEach(s => s.enabled = false); }
 		public void Rewind() { _states.ForEach(s => s.normalizedTime = 0); }
 
 		internal void Advance(float dt)

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public static List<string> logLines = new List<string>();
 		public static bool echoLog = true;
-		public static TextWriter log;
 		public static bool isBuilding { get; private set; }
 		public static bool quitRequested { get; internal set; }
 
@@ -84,9 +83,8 @@ namespace UnityEngine
 			{
 				LoadNow();
 			}
-			Time.deltaTime = Time.unscaledDeltaTime = deltaTime;
+			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.realtimeSinceStartup += deltaTime;
 			Time.frameCount++;
 			Input.NewFrame();
 			Run("FixedUpdate");
@@ -126,7 +124,7 @@ namespace UnityEngine
 			_toWake.Clear();
 			_pendingScene = null;
 			_sceneName = "";
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
+			Time.time = Time.deltaTime = 0;
 			Time.frameCount = 0;
 			Input.Clear();
 			PlayerPrefs.Unload();
@@ -170,7 +168,7 @@ namespace UnityEngine
 			logLines.Add(line);
 			if (echoLog)
 			{
-				(log ?? Console.Out).WriteLine(line);
+				Console.WriteLine(line);
 			}
 		}
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
@@ -49,7 +48,6 @@ namespace UnityEngine
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
@@ -146,14 +144,11 @@ namespace UnityEngine
 			}
 			return _keys[_keys.Length - 1].value;
 		}
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 	}
 
 	public static class Mathf
 	{
 		public const float Infinity = float.PositiveInfinity;
-		public const float PI = (float)Math.PI;
-		public const float Epsilon = float.Epsilon;
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static int Max(params int[] v) => v.Max();
@@ -168,10 +163,6 @@ namespace UnityEngine
 		public static float Abs(float v) => Math.Abs(v);
 		public static int Abs(int v) => Math.Abs(v);
 		public static float Sqrt(float v) => (float)Math.Sqrt(v);
-		public static float Pow(float v, float p) => (float)Math.Pow(v, p);
-		public static float Sin(float v) => (float)Math.Sin(v);
-		public static float Cos(float v) => (float)Math.Cos(v);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Round(float v) => (float)Math.Round(v, MidpointRounding.ToEven);
 		public static int RoundToInt(float v) => (int)Round(v);
 		public static float Floor(float v) => (float)Math.Floor(v);

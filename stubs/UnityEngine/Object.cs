@@ -35,7 +35,6 @@ namespace UnityEngine
 		}
 		public static Object FindObjectOfType(Type type) => Engine.Live<Component>(false).FirstOrDefault(type.IsInstanceOfType);
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<Component>(false).OfType<T>().ToArray();
 	}
 
 	public class Component : Object
@@ -125,10 +124,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
 	{
 	}
 }

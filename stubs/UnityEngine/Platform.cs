@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
 
@@ -21,7 +19,6 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Print("Log", message); }
 		public static void LogWarning(object message) { Engine.Print("Warning", message); }
 		public static void LogError(object message) { Engine.Print("Error", message); }
-		public static void LogException(Exception e) { Engine.Print("Error", e.GetType().Name + ": " + e.Message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
@@ -35,8 +32,6 @@ namespace UnityEngine
 		public static bool isMobilePlatform => false;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static string persistentDataPath => Engine.dataPath;
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string version => "1.2.1";
 		public static int targetFrameRate { get; set; } = -1;
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -188,12 +183,4 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	public sealed class HideInInspector : Attribute { }
 	public sealed class SerializeField : Attribute { }
-	public sealed class ExecuteInEditMode : Attribute { }
-	public sealed class DisallowMultipleComponent : Attribute { }
-	public sealed class Multiline : Attribute { }
-	public sealed class TextArea : Attribute { }
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	public sealed class Tooltip : Attribute { public Tooltip(string tooltip) { } }
-	public sealed class Header : Attribute { public Header(string header) { } }
-	public sealed class Range : Attribute { public Range(float min, float max) { } }
 }

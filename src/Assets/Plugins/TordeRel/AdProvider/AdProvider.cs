@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace TordeRel.AdProvider
@@ -65,34 +64,57 @@ namespace TordeRel.AdProvider
 				list.Add(implementation);
 		}
 
-		protected IEnumerable<AdProviderImplementationBase> GetUniqueImplementations()
+		protected List<AdProviderImplementationBase> GetUniqueImplementations()
 		{
-			return _implementations.Values.SelectMany(list => list).OfType<AdProviderImplementationBase>().Distinct();
+			List<AdProviderImplementationBase> unique = new List<AdProviderImplementationBase>();
+			foreach (List<IAdProviderImplementation> list in _implementations.Values)
+			{
+				foreach (IAdProviderImplementation implementation in list)
+				{
+					AdProviderImplementationBase impl = implementation as AdProviderImplementationBase;
+					if (impl != null && !unique.Contains(impl))
+						unique.Add(impl);
+				}
+			}
+			return unique;
 		}
 
-		static IEnumerable<IAdProviderImplementation> _GetImplementations(ImplementationClass implementationClass)
+		static List<IAdProviderImplementation> _GetImplementations(ImplementationClass implementationClass)
 		{
 			List<IAdProviderImplementation> list;
 			if (_current != null && _current._implementations.TryGetValue(implementationClass, out list))
 				return list;
-			return Enumerable.Empty<IAdProviderImplementation>();
+			return new List<IAdProviderImplementation>();
 		}
 
 		public static void ShowFullscreenAd(AdLocation location)
 		{
-			if (!_GetImplementations(_locationClasses[location]).Any(impl => impl.ShowFullscreenAd(location)))
-				Debug.Log("AdProvider: no fullscreen ad shown at " + location);
+			foreach (IAdProviderImplementation impl in _GetImplementations(_locationClasses[location]))
+			{
+				if (impl.ShowFullscreenAd(location))
+					return;
+			}
+			Debug.Log("AdProvider: no fullscreen ad shown at " + location);
 		}
 
 		public static void ShowMoreApps()
 		{
-			if (!_GetImplementations(ImplementationClass.MoreApps).Any(impl => impl.ShowMoreApps()))
-				Debug.Log("AdProvider: no more apps shown");
+			foreach (IAdProviderImplementation impl in _GetImplementations(ImplementationClass.MoreApps))
+			{
+				if (impl.ShowMoreApps())
+					return;
+			}
+			Debug.Log("AdProvider: no more apps shown");
 		}
 
 		public static bool HasCachedMoreApps()
 		{
-			return _GetImplementations(ImplementationClass.MoreApps).Any(impl => impl.HasCachedMoreApps());
+			foreach (IAdProviderImplementation impl in _GetImplementations(ImplementationClass.MoreApps))
+			{
+				if (impl.HasCachedMoreApps())
+					return true;
+			}
+			return false;
 		}
 	}
 }
