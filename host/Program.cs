@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 
 // dotnet run --project host [-- --data DIR]: starts the game, then runs the commands read from standard input, one a line.
 public static class Program
@@ -14,12 +15,15 @@ public static class Program
 		}
 		Game.Start(dataDir);
 		string line;
-		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		while (!Engine.hasQuit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
 			Print(Commands.Run(line));
 		}
-		// the end of the input closes the game like `quit`
-		Print(Commands.Run("quit"));
+		// the end of the input closes the game like `quit`, unless the game has quit itself
+		if (!Engine.hasQuit)
+		{
+			Print(Commands.Run("quit"));
+		}
 	}
 
 	static void Print(string output)

@@ -191,4 +191,58 @@ public class MenuTests : GameTest
 		Run("resume", "quit");
 		Assert.Equal(new[] { "pause True", "pause False", "quit" }, events);
 	}
+
+	[Fact]
+	public void ExitQuestionAndCreditsGoBackAndYesQuitsSavingTheProfile()
+	{
+		foreach (string back in new[] { "press NoButton", "key Escape" })
+		{
+			Opens("press ExitButton", "ExitConfirmation");
+			Run(back, "frames 3");
+			Assert.Equal("StartMenu", Scene);
+		}
+		Opens("press CreditsButton", "Credits");
+		Run("key Escape", "frames 3");
+		Assert.Equal("StartMenu", Scene);
+		Opens("press ExitButton", "ExitConfirmation");
+		string profile = Path.Combine(dataDir, "Profile.dat");
+		File.Delete(profile);
+		Run("press YesButton");
+		Assert.True(Engine.hasQuit);
+		Assert.True(File.Exists(profile));
+	}
+
+	[Fact]
+	public void RestartQuestionResetsProgressAndBadgesOnYesAndKeepsTheCredits()
+	{
+		PlayerProfile profile = Get<PlayerProfile>();
+		Get<BadgeManager>().SaveBadge(BadgeManager.Badge.CARPROOF, BadgeManager.GetBadgeId("Region0Level0", BadgeManager.Badge.CARPROOF));
+		profile.NotifyCurrentLevelAccomplished(1, 100, false);
+		profile.ingameCredits = 1;
+		Opens("press RestartGameButton", "RestartConfirmation");
+		Run("key Escape", "frames 3");
+		Assert.Equal(1, Get<BadgeManager>().GetAllAccomplishedBadgeCount());
+		Opens("press RestartGameButton", "RestartConfirmation");
+		Run("press YesButton", "frames 3");
+		Assert.Equal("StartMenu", Scene);
+		Run("press PlayButton", "frames 3");
+		Assert.Contains("Total badges: 0", Line("TotalBadgeCount"));
+		Assert.Equal(0, profile.GetHighScore(0, 0));
+		Restart();
+		Assert.Equal(1, Get<PlayerProfile>().ingameCredits);
+	}
+
+	[Fact]
+	public void BannerShowsAfterItsDelayForItsTimeAndAgainAfterTheRepeatTime()
+	{
+		AppearingBanner.Instance.ShowBanner(5f, 1f, 6f, 9f, 0f);
+		// shown at 5 s, hidden at 12 s, shown again at 21 s
+		foreach (float[] t in new[] { new[] { 4.9f, 0 }, new[] { 0.2f, 1 }, new[] { 6.8f, 1 }, new[] { 0.2f, 0 }, new[] { 8.8f, 0 }, new[] { 0.2f, 1 } })
+		{
+			Run("wait " + t[0].ToString(System.Globalization.CultureInfo.InvariantCulture));
+			Assert.Equal(t[1] == 1, Line("AppearingBanner").Contains("renderer"));
+		}
+		AppearingBanner.Instance.ShowBanner(5f, 1f, 6f, 9f, 5.5f);
+		Assert.Equal(0.5f, AppearingBanner.Instance.transform.localScale.x, 3);
+	}
 }

@@ -9,9 +9,9 @@ public static class MenuScenes
 		Engine.RegisterScene("StartMenu", StartMenu);
 		Engine.RegisterScene("MenuLoadingScreen", () => TitleScreen("MenuLoadingScreen", "Loading"));
 		Engine.RegisterScene("LevelLoadingScreen", () => TitleScreen("LevelLoadingScreen", "Loading"));
-		Engine.RegisterScene("Credits", () => TitleScreen("Credits", "Credits"));
-		Engine.RegisterScene("ExitConfirmation", () => TitleScreen("ExitConfirmation", "Exit the game?"));
-		Engine.RegisterScene("RestartConfirmation", () => TitleScreen("RestartConfirmation", "Restart the game?"));
+		Engine.RegisterScene("Credits", Credits);
+		Engine.RegisterScene("ExitConfirmation", () => Confirmation<ExitConfirmationButtonHandler>("ExitConfirmation", "Exit the game?"));
+		Engine.RegisterScene("RestartConfirmation", () => Confirmation<RestartConfirmationButtonHandler>("RestartConfirmation", "Restart the game?"));
 		Engine.RegisterScene("DemoSplashScreen", DemoSplashScreen);
 	}
 
@@ -46,6 +46,22 @@ public static class MenuScenes
 		tk2dSprite banner = Sprite(null, "AppearingBanner", 0, 250, "banner_free");
 		banner.GetComponent<MeshRenderer>().enabled = false;
 		banner.gameObject.AddComponent<AppearingBanner>();
+	}
+
+	static void Credits()
+	{
+		Transform root = TitleScreen("Credits", "Credits");
+		root.gameObject.AddComponent<CreditsButtonHandler>();
+		Button(root, "BackButton", -440, -320);
+	}
+
+	// a question with Yes and No
+	static void Confirmation<T>(string name, string question) where T : ButtonHandler
+	{
+		Transform root = TitleScreen(name, question);
+		root.gameObject.AddComponent<T>();
+		Button(root, "YesButton", -150, 0, 160);
+		Button(root, "NoButton", 150, 0, 160);
 	}
 
 	static void DemoSplashScreen()

@@ -26,6 +26,7 @@ namespace UnityEngine
 		public static bool echoLog = true;
 		public static bool isBuilding { get; private set; }
 		public static bool quitRequested { get; internal set; }
+		public static bool hasQuit { get; private set; }
 
 		public static string dataPath
 		{
@@ -66,7 +67,7 @@ namespace UnityEngine
 		}
 
 		public static void SendApplicationPause(bool paused) { Live<MonoBehaviour>(false).ForEach(mb => Call(mb, "OnApplicationPause", paused)); }
-		public static void SendApplicationQuit() { Live<MonoBehaviour>(false).ForEach(mb => Call(mb, "OnApplicationQuit")); }
+		public static void SendApplicationQuit() { hasQuit = true; Live<MonoBehaviour>(false).ForEach(mb => Call(mb, "OnApplicationQuit")); }
 
 		// The tree stays out of the scene as an asset: no messages, not found, not unloaded; Instantiate makes live copies.
 		public static GameObject MakePrefab(GameObject go)
@@ -112,6 +113,11 @@ namespace UnityEngine
 			_toDestroy.Clear();
 			dead.ForEach(DestroyNow);
 			Input.EndFrame();
+			// Application.Quit: the application ends after this frame
+			if (quitRequested && !hasQuit)
+			{
+				SendApplicationQuit();
+			}
 		}
 
 		public static void Reset()
@@ -129,7 +135,7 @@ namespace UnityEngine
 			Input.Clear();
 			PlayerPrefs.Unload();
 			RenderTexture.active = null;
-			quitRequested = false;
+			quitRequested = hasQuit = false;
 			logLines.Clear();
 		}
 
