@@ -237,11 +237,13 @@ public class MenuTests : GameTest
 	{
 		AppearingBanner.Instance.ShowBanner(5f, 1f, 6f, 9f, 0f);
 		// shown at 5 s, hidden at 12 s, shown again at 21 s
-		foreach (float[] t in new[] { new[] { 4.9f, 0 }, new[] { 0.2f, 1 }, new[] { 6.8f, 1 }, new[] { 0.2f, 0 }, new[] { 8.8f, 0 }, new[] { 0.2f, 1 } })
+		string shown = "";
+		foreach (string seconds in new[] { "4.9", "0.2", "6.8", "0.2", "8.8", "0.2" })
 		{
-			Run("wait " + t[0].ToString(System.Globalization.CultureInfo.InvariantCulture));
-			Assert.Equal(t[1] == 1, Line("AppearingBanner").Contains("renderer"));
+			Run("wait " + seconds);
+			shown += Line("AppearingBanner").Contains("renderer") ? "1" : "0";
 		}
+		Assert.Equal("011001", shown);
 		AppearingBanner.Instance.ShowBanner(5f, 1f, 6f, 9f, 5.5f);
 		Assert.Equal(0.5f, AppearingBanner.Instance.transform.localScale.x, 3);
 	}

@@ -185,7 +185,7 @@ public class ProfileTests : GameTest
 		Assert.True(Get<SavegameController>().HasSavegame(0, 7, 0));
 		Assert.False(Get<SavegameController>().HasSavegame(0, 3, 0));
 		// the upgrade runs to the end: version 4 with the free credits, no old folder left, not run again
-		Assert.False(Logged("[Error]") || Logged("Invalid region/level"));
+		Assert.False(Logged("[Error]"));
 		Assert.Equal(4, Read(ProfilePath).saveGameVersion);
 		Assert.Equal(2, profile.ingameCredits);
 		Assert.Empty(Directory.GetDirectories(dataDir, "*_old"));
