@@ -63,6 +63,11 @@ public class ProfileTests : GameTest
 		Assert.Equal(700, profile.GetHighScore(1, 2));
 		Assert.True(profile.IsTruckAccomplished(1, 2, false));
 		Assert.True(profile.WasDoubleTapTutorialDisplayed() && profile.IsOverviewTutorialPassed());
+		Run("quit");
+		File.WriteAllText(ProfilePath, "not a profile");
+		Start();
+		Assert.Equal("not a profile", File.ReadAllText(ProfilePath + ".bak"));
+		Assert.Equal(4, Read(ProfilePath).saveGameVersion);
 	}
 
 	[Fact]

@@ -95,8 +95,10 @@ public class SimulationTests : GameTest
 	{
 		Build();
 		Pass();
+		Get<BridgeController>().GetLinkList(false)[0].transform.rotation = new Quaternion { z = 0.38f, w = 0.92f };
 		Run("wait 3", "move BridgeLink 0 -3", "press EditButton");
 		Assert.Equal(new float[] { -2, 2 }, LinkSpots());
+		Assert.All(Get<BridgeController>().GetLinkList(false), l => Assert.Equal(Quaternion.identity, l.transform.rotation));
 		Run("press UndoButton");
 		Pass("Truck");
 		Assert.Contains("ScoreLabel text=\"1600\"", Dump());

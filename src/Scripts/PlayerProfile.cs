@@ -656,7 +656,8 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 			bool isSaveProfileSerializable = Deserialize(out _persistentProfile);
 			if (!isSaveProfileSerializable)
 			{
-				Debug.LogError("Deserializing persistent profile failed! Creating new Profile.");
+				Debug.LogError("Deserializing persistent profile failed! Keeping it as " + path + ".bak, creating new Profile.");
+				File.Copy(path, path + ".bak", true);
 				_persistentProfile = _CreateNewProfile();
 				mustSavePersistentProfile = true;
 			}

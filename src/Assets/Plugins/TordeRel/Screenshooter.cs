@@ -12,12 +12,18 @@ public class Screenshooter : SingletonMonoBehaviour<Screenshooter>
 
 	public static byte[] GetRenderTextureAsPNG(Vector2 size, RenderTexture renderTexture)
 	{
-		return _ReadPixels(size, renderTexture).EncodeToPNG();
+		Texture2D texture = _ReadPixels(size, renderTexture);
+		byte[] bytes = texture.EncodeToPNG();
+		Destroy(texture);
+		return bytes;
 	}
 
 	public byte[] GetRenderTextureAsJPEG(Vector2 size, RenderTexture renderTexture, int quality)
 	{
-		return _ReadPixels(size, renderTexture).EncodeToJPG(quality);
+		Texture2D texture = _ReadPixels(size, renderTexture);
+		byte[] bytes = texture.EncodeToJPG(quality);
+		Destroy(texture);
+		return bytes;
 	}
 
 	static Texture2D _ReadPixels(Vector2 size, RenderTexture renderTexture)

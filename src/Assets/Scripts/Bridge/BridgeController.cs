@@ -143,11 +143,12 @@ public class BridgeController : SingletonMonoBehaviour<BridgeController>
 		_links.Add(link);
 	}
 
-	// puts a link where it was built (the simulation may have moved it)
+	// puts a link where it was built (the simulation may have moved or turned it)
 	private void _PlaceLink(BridgeLink link)
 	{
 		Vector2 span = link.posTo - link.posFrom;
 		link.transform.position = CoordWorld((link.posFrom + link.posTo) / 2f);
+		link.transform.rotation = Quaternion.identity;
 		link.transform.localScale = new Vector3(Mathf.Max(Mathf.Abs(span.x), LINK_THICKNESS), Mathf.Max(Mathf.Abs(span.y), LINK_THICKNESS), LINK_THICKNESS);
 	}
 
