@@ -117,10 +117,10 @@ public static class Commands
 	// what the level-selection screens do
 	static string Level(int region, int level)
 	{
-		SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion = region;
-		SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel = level;
+		RegionLoader.Instance.currentRegion = region;
+		LevelLoader.Instance.currentLevel = level;
 		string scene = "Region" + region + "Level" + level;
-		SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("LevelLoadingScreen", scene);
+		ScreenController.Instance.LoadSceneWithLoadingScene("LevelLoadingScreen", scene);
 		return RunUntilSceneIsActive(scene);
 	}
 

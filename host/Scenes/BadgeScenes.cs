@@ -31,7 +31,7 @@ public static class BadgeScenes
 		Transform root = TitleScreen("Region" + r, "Region " + (r + 1));
 		Label(root, "TotalBadgeCount", 0, 280, "").gameObject.AddComponent<TotalBadgeCount>();
 		RegionCount(root, r, 0);
-		LevelBadges(root, r, Mathf.Max(0, SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel));
+		LevelBadges(root, r, Mathf.Max(0, LevelLoader.Instance.currentLevel));
 	}
 
 	static void RegionCount(Transform root, int r, float x)

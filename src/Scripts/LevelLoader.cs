@@ -23,7 +23,7 @@ public class LevelLoader : SingletonMonoBehaviour<LevelLoader>
 
 	public string GetLocalizedCurrentLevelName()
 	{
-		int currentRegion = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
+		int currentRegion = RegionLoader.Instance.currentRegion;
 		return Localizer.Text("LC_Region" + currentRegion + "Level" + currentLevel + "_Name");
 	}
 }

@@ -130,15 +130,15 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 
 	public void NotifyCurrentLevelAccomplished(int vehicleIndex, int score, bool doneWithFreeBuildModeCheating)
 	{
-		int currentRegion = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		int currentLevel = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
+		int currentRegion = RegionLoader.Instance.currentRegion;
+		int currentLevel = LevelLoader.Instance.currentLevel;
 		NotifyLevelAccomplished(currentRegion, currentLevel, vehicleIndex, score, doneWithFreeBuildModeCheating);
 	}
 
 	public LevelProfile GetCurrentLevelProfile()
 	{
-		int region = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		int level = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
+		int region = RegionLoader.Instance.currentRegion;
+		int level = LevelLoader.Instance.currentLevel;
 		if (region < 0 || level < 0)
 		{
 			return null;
@@ -238,8 +238,8 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 		LevelProfile levelProfile = _persistentProfile.levelProfiles[globalLevel];
 		levelProfile.vehiclePassedID = 0;
 		levelProfile.maxScore = 0;
-		if (SingletonMonoBehaviour<RegionLoader>.Instance.IsLastRegion(region)
-		 && SingletonMonoBehaviour<LevelLoader>.Instance.IsLastLevel(level))
+		if (RegionLoader.Instance.IsLastRegion(region)
+		 && LevelLoader.Instance.IsLastLevel(level))
 		{
 			_hasFinishedGame = false;
 			_hasFinishedCompleteGame = false;
@@ -350,8 +350,8 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 
 	private int _GetCurrentGlobalLevelIndex()
 	{
-		int currentRegion = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		int currentLevel = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
+		int currentRegion = RegionLoader.Instance.currentRegion;
+		int currentLevel = LevelLoader.Instance.currentLevel;
 		int index = GetGlobalLevelIndex(currentRegion, currentLevel);
 		return index;
 	}
@@ -481,8 +481,8 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 			_persistentProfile.ingameCredits.Set(tmpCredits);
 		}
 
-		SingletonMonoBehaviour<LevelLoader>.Instance.Reset();
-		SingletonMonoBehaviour<RegionLoader>.Instance.Reset();
+		LevelLoader.Instance.Reset();
+		RegionLoader.Instance.Reset();
     }
 
     public float GetCompletionPercentage(int region)
@@ -711,7 +711,7 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 
 	private static void _MatchLevelDirectories_v2(Dictionary<RegionAndLevel, RegionAndLevel> table)
 	{
-		SingletonMonoBehaviour<SavegameController>.Instance.CreateSavegameDirectoryStructure();
+		SavegameController.Instance.CreateSavegameDirectoryStructure();
 		const int STANDARD_NUMBER_OF_LEVEL_PACKS = 4;
 
 		var savegameDirectory = SavegameController.GetPersistentDataPath();
@@ -805,7 +805,7 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 		}
 		persistentProfile.cheatedBadges = PlayerPrefs.HasKey("cbs") ? PlayerPrefs.GetInt("cbs") : 0;
 		persistentProfile.hasShownAllBadgesAccomplishedMessage = PlayerPrefs.GetInt("AllBadgesAccomplishedMessageShown", 0) != 0;
-		for (int rank = 0; rank < SingletonMonoBehaviour<BadgeManager>.Instance.GetRankCount(); rank++)
+		for (int rank = 0; rank < BadgeManager.Instance.GetRankCount(); rank++)
 		{
 			bool value = PlayerPrefs.GetInt("ReachedRankMessageShown" + (rank + 1), 0) != 0;
 			persistentProfile.hasShownRankAccomplishedMessage[rank] = value;

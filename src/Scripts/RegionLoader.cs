@@ -19,6 +19,6 @@ public class RegionLoader : SingletonMonoBehaviour<RegionLoader>
 
 	public void LoadCurrentRegion()
 	{
-		SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("LevelLoadingScreen", "Region" + currentRegion);
+		ScreenController.Instance.LoadSceneWithLoadingScene("LevelLoadingScreen", "Region" + currentRegion);
 	}
 }

@@ -101,7 +101,7 @@ public class SavegameController : SingletonMonoBehaviour<SavegameController>
 	private void _Create(int region, int level, int savegame)
 	{
 		var lines = new List<string>();
-		foreach (BridgeLinkSaveData link in SingletonMonoBehaviour<BridgeController>.Instance.GetCurrentBridgeLinks())
+		foreach (BridgeLinkSaveData link in BridgeController.Instance.GetCurrentBridgeLinks())
 		{
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4}", link.type, link.posFrom.x, link.posFrom.y, link.posTo.x, link.posTo.y));
 		}
@@ -123,7 +123,7 @@ public class SavegameController : SingletonMonoBehaviour<SavegameController>
 	{
 		string path = _GetBridgePath(GetPersistentDataPath(), region, level, savegame);
 		string[] lines = File.ReadAllLines(path);
-		BridgeController bridgeController = SingletonMonoBehaviour<BridgeController>.Instance;
+		BridgeController bridgeController = BridgeController.Instance;
 		bridgeController.ResetBridge();
 		foreach (string line in lines)
 		{

@@ -198,25 +198,25 @@ public class StartMenuButtonHandler : ButtonHandler
 			break;
 		case "ExitButton":
 			{
-                SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "ExitConfirmation");
+                ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "ExitConfirmation");
 			}
 			break;
 		case "CreditsButton":
 			{
                 FlurryHelper.LogButtonPressed("Credits");
-                SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "Credits");
+                ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "Credits");
 			}
 			break;
 		case "PlayButton":
 			{
                 FlurryHelper.LogButtonPressed("PlayGame");
-                SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "Overview");
+                ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "Overview");
 			}
 			break;
         case "RestartGameButton":
             {
                 FlurryHelper.LogButtonPressed("RestartGame");
-                SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "RestartConfirmation");
+                ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "RestartConfirmation");
             }
             break;
         case "MusicButton":
@@ -264,7 +264,7 @@ public class StartMenuButtonHandler : ButtonHandler
                     }
                 }
 
-                SingletonMonoBehaviour<GamersNetworkInstantiation>.Instance.OnGamersNetworkButtonClicked();
+                GamersNetworkInstantiation.Instance.OnGamersNetworkButtonClicked();
                 TordeRel.GamersNetwork.GamersNetwork.Initialize();
                 button.GetComponent<GamersNetworkButton>().OnButtonClicked();
             }
@@ -324,7 +324,7 @@ public class StartMenuButtonHandler : ButtonHandler
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "ExitConfirmation");
+            ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "ExitConfirmation");
         }
     }
 

@@ -54,11 +54,11 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	private void ServiceCodeHandler_AllLevelsUpToGivenLevelUnlocked (int package, int level) {
 		int numBadgesForNeedingToUnlockRegion = GetBadgesRequiredForRegion(package - 1);
 		int badgesAccomplished = GetAllAccomplishedBadgeCount ();
-		SingletonMonoBehaviour<PlayerProfile>.Instance.cheatedBadges += Mathf.Max(0, numBadgesForNeedingToUnlockRegion - badgesAccomplished);
+		PlayerProfile.Instance.cheatedBadges += Mathf.Max(0, numBadgesForNeedingToUnlockRegion - badgesAccomplished);
 	}
 	
 	private void _SendFlurryEventForSavingBadge(Badge badge, string id, int region, int level) {
-		if (false == SingletonMonoBehaviour<PlayerProfile>.Instance.IsBadgeAccomplished(region, level, badge)) {
+		if (false == PlayerProfile.Instance.IsBadgeAccomplished(region, level, badge)) {
 			Dictionary<string, string> parameters = new Dictionary<string, string>();
 			parameters.Add("level", id.Substring(0, 13));
 			if (badge == Badge.CARPROOF) {
@@ -105,7 +105,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 		
 		_SendFlurryEventForSavingBadge(badge, id, region, level);
 		
-		SingletonMonoBehaviour<PlayerProfile>.Instance.SetIsBadgeAccomplished(region, level, badge, true);
+		PlayerProfile.Instance.SetIsBadgeAccomplished(region, level, badge, true);
 	}
 	
 	public static string GetBadgeId(string level, Badge badge) {
@@ -116,7 +116,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	
 	public int GetAllAccomplishedBadgeCount() {
 		int accomplishedBadgeCount = 0;
-		PlayerProfile playerProfile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile playerProfile = PlayerProfile.Instance;
 		for (int region = 0; region < 4; ++region) {
 			for (int level = 0; level < 8; ++level) {
 				for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
@@ -126,7 +126,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 				}
 			}
 		}
-		return accomplishedBadgeCount + SingletonMonoBehaviour<PlayerProfile>.Instance.cheatedBadges;
+		return accomplishedBadgeCount + PlayerProfile.Instance.cheatedBadges;
 	}
 	
 	public bool AllBadgesAccomplished () {
@@ -136,7 +136,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	
 	public int GetAccomplishedBadgeCount(int region) {
 		int accomplishedBadgeCount = 0;
-		PlayerProfile playerProfile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile playerProfile = PlayerProfile.Instance;
 		for (int level = 0; level < 8; ++level) {
 			for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
 				if(playerProfile.IsBadgeAccomplished(region, level, (Badge)b)){
@@ -152,7 +152,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	}
 	
 	public void AccomplishAllBadges () {
-		PlayerProfile playerProfile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile playerProfile = PlayerProfile.Instance;
 		for (int region = 0; region < 4; ++region) {
 			for (int level = 0; level < 8; ++level) {
 				for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
@@ -163,23 +163,23 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	}
 	
 	public static bool IsRankAccomplishedMessageShown(int rankIndex) {
-		return SingletonMonoBehaviour<PlayerProfile>.Instance.HasShownRankAccomplishedMessage(rankIndex);
+		return PlayerProfile.Instance.HasShownRankAccomplishedMessage(rankIndex);
 	}
 	
 	public static void SetIsRankAccomplishedMessageShown(int rankIndex, bool value) {
-		SingletonMonoBehaviour<PlayerProfile>.Instance.SetHasShownRankAccomplishedMessage(rankIndex, value);
+		PlayerProfile.Instance.SetHasShownRankAccomplishedMessage(rankIndex, value);
 	}
 	
 	private void _ResetAllBadgesAccomplishedMessageShown() {
 		for(int rankIndex = 0; rankIndex < GetRankCount(); rankIndex++) {
 			SetIsRankAccomplishedMessageShown(rankIndex,false);
 		}
-		SingletonMonoBehaviour<PlayerProfile>.Instance.hasShownAllBadgesAccomplishedMessage = false;
+		PlayerProfile.Instance.hasShownAllBadgesAccomplishedMessage = false;
 	}
 	
 	private void _ResetBadges () {
 		System.Array Badges = Enum.GetValues(typeof(Badge));
-		PlayerProfile playerProfile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile playerProfile = PlayerProfile.Instance;
 		for (int region = 0; region < 4; ++region) {
 			for (int level = 0; level < 8; ++level) {
 				foreach (object o in Badges) {
@@ -188,7 +188,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 				}
 			}
 		}
-		SingletonMonoBehaviour<PlayerProfile>.Instance.cheatedBadges = 0;
+		PlayerProfile.Instance.cheatedBadges = 0;
 	}
 	
 	public void ResetBadges () {
@@ -198,7 +198,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	
 	public int GetAccomplishedBadgeCountForLevel(int region, int level) {
 		int count = 0;
-		PlayerProfile playerProfile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile playerProfile = PlayerProfile.Instance;
 		for (int badgeIndex = 0;badgeIndex < GetBadgeCountPerLevel(); ++ badgeIndex) {
 			if(playerProfile.IsBadgeAccomplished(region, level, (Badge)badgeIndex)){
 				++count;	
@@ -209,7 +209,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	
 	
 	public bool IsBadgeAccomplished(int region, int level, Badge badge) {
-		return SingletonMonoBehaviour<PlayerProfile>.Instance.IsBadgeAccomplished(region, level, badge);
+		return PlayerProfile.Instance.IsBadgeAccomplished(region, level, badge);
 	}
 	
 	public int GetMoneyBadgeMaxMoney(int region, int level) {

@@ -26,19 +26,19 @@ public class BadgeMaterial : MonoBehaviour {
 	public void UpdateBadgeMaterials () {
 		bool usable = false;
 		if (this.name == "Wood") {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeCanUseWood(_badgeMenu.region, _badgeMenu.level)) {
+			if (BadgeManager.Instance.GetMaterialBadgeCanUseWood(_badgeMenu.region, _badgeMenu.level)) {
 				usable = true;	
 			}
 		} else if (this.name == "Steel") {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeCanUseSteel(_badgeMenu.region, _badgeMenu.level)) {
+			if (BadgeManager.Instance.GetMaterialBadgeCanUseSteel(_badgeMenu.region, _badgeMenu.level)) {
 				usable = true;	
 			}
 		} else if (this.name == "Concrete") {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeCanUseConcrete(_badgeMenu.region, _badgeMenu.level)) {
+			if (BadgeManager.Instance.GetMaterialBadgeCanUseConcrete(_badgeMenu.region, _badgeMenu.level)) {
 				usable = true;	
 			}
 		} else if (this.name == "Cable") {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeCanUseCable(_badgeMenu.region, _badgeMenu.level)) {
+			if (BadgeManager.Instance.GetMaterialBadgeCanUseCable(_badgeMenu.region, _badgeMenu.level)) {
 				usable = true;	
 			}
 		}

@@ -21,11 +21,11 @@ public class BadgeMenuMaterialBadgeIconVisualization : MonoBehaviour {
 	private void UpdateBadgeMaterialIcon () {
 		BadgeMenu menu = transform.parent.GetComponent<BadgeMenu> ();
 		if (materialProperty == MaterialProperties.MONEY) {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeMaxMoney (menu.region, menu.level) <= 0) {
+			if (BadgeManager.Instance.GetMaterialBadgeMaxMoney (menu.region, menu.level) <= 0) {
 				GetComponent<Renderer>().enabled = false;
 			}
 		} else if (materialProperty == MaterialProperties.ELEMENTS) {
-			if (SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeMaxElements (menu.region, menu.level) <= 0) {
+			if (BadgeManager.Instance.GetMaterialBadgeMaxElements (menu.region, menu.level) <= 0) {
 				GetComponent<Renderer>().enabled = false;
 			}
 		}

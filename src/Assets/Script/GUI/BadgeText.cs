@@ -36,21 +36,21 @@ public class BadgeText : MonoBehaviour {
 		if (badgeToDescribe == BadgeDescriptions.CARPROOF) {
 		} else if (badgeToDescribe == BadgeDescriptions.TRUCKPROOF) {
 		} else if (badgeToDescribe == BadgeDescriptions.MONEYMAXMONEY) {
-			_text.text = Localizer.Text ("LC_Max") + " " + SingletonMonoBehaviour<BadgeManager>.Instance.GetMoneyBadgeMaxMoney(badgeMenu.region, badgeMenu.level).ToString();
+			_text.text = Localizer.Text ("LC_Max") + " " + BadgeManager.Instance.GetMoneyBadgeMaxMoney(badgeMenu.region, badgeMenu.level).ToString();
 		} else if (badgeToDescribe == BadgeDescriptions.SAFETYMAXFORCE) {
-			int percentage = (int)(SingletonMonoBehaviour<BadgeManager>.Instance.GetSafetyBadgeMaxForce(badgeMenu.region, badgeMenu.level) * 100 + 0.5f); 
+			int percentage = (int)(BadgeManager.Instance.GetSafetyBadgeMaxForce(badgeMenu.region, badgeMenu.level) * 100 + 0.5f); 
 			_text.text = Localizer.Text ("LC_Max") + " " + percentage + "%";
 		} else if (badgeToDescribe == BadgeDescriptions.SAFETYMAXMONEY) {
-			_text.text = Localizer.Text ("LC_Max") + " " + SingletonMonoBehaviour<BadgeManager>.Instance.GetSafetyBadgeMaxMoney(badgeMenu.region, badgeMenu.level);
+			_text.text = Localizer.Text ("LC_Max") + " " + BadgeManager.Instance.GetSafetyBadgeMaxMoney(badgeMenu.region, badgeMenu.level);
 		} else if (badgeToDescribe == BadgeDescriptions.MATERIALMAXMONEY) {
-			int moneyValue = SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeMaxMoney(badgeMenu.region, badgeMenu.level);
+			int moneyValue = BadgeManager.Instance.GetMaterialBadgeMaxMoney(badgeMenu.region, badgeMenu.level);
 			if (moneyValue > 0) {
 				_text.text = Localizer.Text ("LC_Max") + " " + moneyValue.ToString();
 			} else {
 				_text.text = string.Empty;
 			}
 		} else if (badgeToDescribe == BadgeDescriptions.MATERIALMAXELEMENTS) {
-			int maxElements = SingletonMonoBehaviour<BadgeManager>.Instance.GetMaterialBadgeMaxElements(badgeMenu.region, badgeMenu.level);
+			int maxElements = BadgeManager.Instance.GetMaterialBadgeMaxElements(badgeMenu.region, badgeMenu.level);
 			if (maxElements > 0) {
 				_text.text = Localizer.Text ("LC_Max") + " " + maxElements.ToString();
 			} else {

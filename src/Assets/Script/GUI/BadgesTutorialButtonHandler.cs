@@ -5,7 +5,7 @@ public class BadgesTutorialButtonHandler : ButtonHandler {
 	public override void OnButtonPressed(Button button) {
 		switch (button.name) {
 		case "Ok":
-			SingletonMonoBehaviour<Ingame>.Instance.InitializePushBadgeTutorial();
+			Ingame.Instance.InitializePushBadgeTutorial();
 			Destroy(this.gameObject);
 			break;
 		}

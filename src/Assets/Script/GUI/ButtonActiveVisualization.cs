@@ -32,8 +32,8 @@ public class ButtonActiveVisualization : MonoBehaviour {
 			return;
 		}
 		
-		if(SingletonMonoBehaviour<Ingame>.DoesInstanceExist()){
-			Ray ray = SingletonMonoBehaviour<Ingame>.Instance.mouseOverGUICamera.ScreenPointToRay((Vector3)fingerPosition);
+		if(Ingame.DoesInstanceExist()){
+			Ray ray = Ingame.Instance.mouseOverGUICamera.ScreenPointToRay((Vector3)fingerPosition);
 			RaycastHit hit;
 		    if (this.GetComponent<Collider>().Raycast(ray, out hit, Mathf.Infinity))
 		    {

@@ -7,7 +7,7 @@ public class ClearBridgeMenuButtonHandler : ButtonHandler {
 	public override void OnButtonPressed(Button button) {
 		switch (button.name) {
 		case "Yes":
-			SingletonMonoBehaviour<Ingame>.Instance.ResetEdit();
+			Ingame.Instance.ResetEdit();
 			editMapButtonHandler.FreeIngameInputLocks();
 			Destroy(this.gameObject);
 			break;

@@ -24,13 +24,13 @@ public class RegionBadgeCount : MonoBehaviour {
 	}
 	
 	private void _UpdateBadgeCount () {
-		int badgeCount = SingletonMonoBehaviour<BadgeManager>.Instance.GetAccomplishedBadgeCount(this.region);
-		_text.text = badgeCount + "/" + SingletonMonoBehaviour<BadgeManager>.Instance.GetBadgeCountPerRegion();
+		int badgeCount = BadgeManager.Instance.GetAccomplishedBadgeCount(this.region);
+		_text.text = badgeCount + "/" + BadgeManager.Instance.GetBadgeCountPerRegion();
 		_text.Commit();
 	}
 	
 	private void _UpdateRendering () {
-		bool isActiveRegion = SingletonMonoBehaviour<PlayerProfile>.Instance.IsActiveRegion(this.region);
+		bool isActiveRegion = PlayerProfile.Instance.IsActiveRegion(this.region);
 		GetComponent<Renderer>().enabled = isActiveRegion;
 	}
 }

@@ -11,7 +11,7 @@ public class RegionBadgeCountImage : MonoBehaviour {
 	}
 	
 	private void _UpdateRendering () {
-		bool isActiveRegion = SingletonMonoBehaviour<PlayerProfile>.Instance.IsActiveRegion(this.region);
+		bool isActiveRegion = PlayerProfile.Instance.IsActiveRegion(this.region);
 		GetComponent<Renderer>().enabled = isActiveRegion;
 	}
 }

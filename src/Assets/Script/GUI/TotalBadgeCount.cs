@@ -14,7 +14,7 @@ public class TotalBadgeCount : MonoBehaviour {
 	}
 	
 	private void _UpdateBadgeCount () {
-		int badgeCount = SingletonMonoBehaviour<BadgeManager>.Instance.GetAllAccomplishedBadgeCount();
+		int badgeCount = BadgeManager.Instance.GetAllAccomplishedBadgeCount();
 		_text.text = string.Format("{1}: {0}", badgeCount, Localizer.Text("LC_TotalBadges"));
 		_text.Commit();
 	}

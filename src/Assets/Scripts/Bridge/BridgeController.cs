@@ -48,9 +48,9 @@ public class BridgeController : SingletonMonoBehaviour<BridgeController>
 
 	private void Start()
 	{
-		int region = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		int level = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
-		SavegameController savegameController = SingletonMonoBehaviour<SavegameController>.Instance;
+		int region = RegionLoader.Instance.currentRegion;
+		int level = LevelLoader.Instance.currentLevel;
+		SavegameController savegameController = SavegameController.Instance;
 		if (savegameController.HasAutosave(region, level))
 		{
 			savegameController.LoadAutosave(region, level);

@@ -12,7 +12,7 @@ public class BridgeLink : BridgeConstructionElement
 	protected override void Awake()
 	{
 		base.Awake();
-		_brCtrl = SingletonMonoBehaviour<BridgeController>.Instance;
+		_brCtrl = BridgeController.Instance;
 	}
 
 	// the current load ratio: the largest joint force relative to its break force

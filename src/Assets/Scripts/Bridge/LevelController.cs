@@ -60,10 +60,10 @@ public class LevelController : SingletonMonoBehaviour<LevelController>
 	// vehicleId: 1 = cars passed, 2 = a truck took part
 	public void NotifyVehiclesPassed(int vehicleId)
 	{
-		BridgeController bridgeController = SingletonMonoBehaviour<BridgeController>.Instance;
-		PlayerProfile profile = SingletonMonoBehaviour<PlayerProfile>.Instance;
-		int region = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		int level = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
+		BridgeController bridgeController = BridgeController.Instance;
+		PlayerProfile profile = PlayerProfile.Instance;
+		int region = RegionLoader.Instance.currentRegion;
+		int level = LevelLoader.Instance.currentLevel;
 		int moneySpent = bridgeController.GetMoneySpent();
 		scoreThisRound = Mathf.Max(0, MoneyTotalAvailable - moneySpent);
 
@@ -86,7 +86,7 @@ public class LevelController : SingletonMonoBehaviour<LevelController>
 			earned[b] = earned[b] && !freeBuildMode;
 			if (earned[b])
 			{
-				SingletonMonoBehaviour<BadgeManager>.Instance.SaveBadge(badge, BadgeManager.GetBadgeId(CurrentLevel.name, badge));
+				BadgeManager.Instance.SaveBadge(badge, BadgeManager.GetBadgeId(CurrentLevel.name, badge));
 			}
 		}
 		carBadgeAccomplishedBeforeThisRound = before[0];

@@ -16,7 +16,7 @@ public class EditMapButtonHandler : ButtonHandler
 			return;
 		}
 		Ingame ingame = Ingame.Instance;
-		BridgeController bridgeController = SingletonMonoBehaviour<BridgeController>.Instance;
+		BridgeController bridgeController = BridgeController.Instance;
 		switch (button.name)
 		{
 		case "WoodButton":
@@ -87,7 +87,7 @@ public class EditMapButtonHandler : ButtonHandler
 
 	private void UnlockFreeBuildMode()
 	{
-		PlayerProfile profile = SingletonMonoBehaviour<PlayerProfile>.Instance;
+		PlayerProfile profile = PlayerProfile.Instance;
 		if (LevelController.Instance.freeBuildMode)
 		{
 			Debug.Log("Free build mode is already unlocked");

@@ -29,7 +29,7 @@ public class ExitConfirmationButtonHandler : ButtonHandler
 
 	public static void LoadStartMenu()
 	{
-		SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "StartMenu");
+		ScreenController.Instance.LoadSceneWithLoadingScene("MenuLoadingScreen", "StartMenu");
 	}
 
 	public override void OnButtonEntered(Button button) {}

@@ -17,7 +17,7 @@ public class LoadBridgeButtonHandler : ButtonHandler
 		if (button.name.StartsWith("Slot"))
 		{
 			int savegame = int.Parse(button.name.Substring(4));
-			SavegameController savegameController = SingletonMonoBehaviour<SavegameController>.Instance;
+			SavegameController savegameController = SavegameController.Instance;
 			if (savegameController.HasSavegame(_region, _level, savegame))
 			{
 				savegameController.LoadSavegame(_region, _level, savegame);

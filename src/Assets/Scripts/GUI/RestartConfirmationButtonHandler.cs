@@ -16,7 +16,7 @@ public class RestartConfirmationButtonHandler : ButtonHandler
 		switch (button.name)
 		{
 		case "YesButton":
-			SingletonMonoBehaviour<PlayerProfile>.Instance.Reset(true);
+			PlayerProfile.Instance.Reset(true);
 			ExitConfirmationButtonHandler.LoadStartMenu();
 			break;
 		case "NoButton":

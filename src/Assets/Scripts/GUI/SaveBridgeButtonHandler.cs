@@ -7,8 +7,8 @@ public class SaveBridgeButtonHandler : ButtonHandler
 
 	public void OnEnter()
 	{
-		_region = SingletonMonoBehaviour<RegionLoader>.Instance.currentRegion;
-		_level = SingletonMonoBehaviour<LevelLoader>.Instance.currentLevel;
+		_region = RegionLoader.Instance.currentRegion;
+		_level = LevelLoader.Instance.currentLevel;
 		UpdateSlotLabels(transform, _region, _level, -1);
 	}
 
@@ -18,7 +18,7 @@ public class SaveBridgeButtonHandler : ButtonHandler
 		for (int i = 0; i < SavegameController.NUMBER_OF_SAVEGAMES; i++)
 		{
 			string text = "Slot " + (i + 1);
-			if (!SingletonMonoBehaviour<SavegameController>.Instance.HasSavegame(region, level, i))
+			if (!SavegameController.Instance.HasSavegame(region, level, i))
 			{
 				text += " (empty)";
 			}
@@ -37,7 +37,7 @@ public class SaveBridgeButtonHandler : ButtonHandler
 		if (button.name.StartsWith("Slot"))
 		{
 			int savegame = int.Parse(button.name.Substring(4));
-			SingletonMonoBehaviour<SavegameController>.Instance.CreateSavegame(_region, _level, savegame);
+			SavegameController.Instance.CreateSavegame(_region, _level, savegame);
 			Ingame.Instance.SaveScreenshot(savegame);
 			Ingame.Instance.previousSavegame = savegame;
 			Ingame.Instance.SetEditState();

@@ -11,7 +11,7 @@ public class ScoreButtonHandler : ButtonHandler
 		scoreLabel.text = LevelController.Instance.scoreThisRound.ToString();
 		scoreLabel.Commit();
 		// 2: the level's previous high score was beaten (1: its first score)
-		bool isNewHighScore = SingletonMonoBehaviour<PlayerProfile>.Instance.IsNewHighScoreAndReset() == 2;
+		bool isNewHighScore = PlayerProfile.Instance.IsNewHighScoreAndReset() == 2;
 		transform.Find("NewHighScoreLabel").gameObject.SetActive(isNewHighScore);
 	}
 

@@ -34,7 +34,7 @@ public class DemoSplashScreenButtonHandler : ButtonHandler {
 	}
 	
 	private static void LoadOverview() {
-		SingletonMonoBehaviour<ScreenController>.Instance.LoadSceneWithLoadingScene( "LevelLoadingScreen", "Overview" );
+		ScreenController.Instance.LoadSceneWithLoadingScene( "LevelLoadingScreen", "Overview" );
 	}
 	
 	public override void OnButtonEntered(Button button) {}
