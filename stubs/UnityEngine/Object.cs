@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.GameObjectOf(obj).transform.root.gameObject._ddol = true; }
-		public static Object Instantiate(Object original) => Engine.Clone(original, null);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{

@@ -33,7 +33,7 @@ public class ButtonActiveVisualization : MonoBehaviour {
 		}
 		
 		if(Ingame.DoesInstanceExist()){
-			Ray ray = Ingame.Instance.mouseOverGUICamera.ScreenPointToRay((Vector3)fingerPosition);
+			Ray ray = Ingame.Instance.mouseOverGUICamera.ScreenPointToRay(fingerPosition);
 			RaycastHit hit;
 		    if (this.GetComponent<Collider>().Raycast(ray, out hit, Mathf.Infinity))
 		    {
