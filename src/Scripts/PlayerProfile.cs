@@ -74,7 +74,7 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 				int currentRegionIndex = pack - 1;
 				for (int r = currentRegionIndex; r >= 0; r--)
 				{
-					int numberOfLevelsPerPack = 8; // NUMBER_OF_LEVELS_PER_PACK
+					int numberOfLevelsPerPack = LevelLoader.NUMBER_OF_LEVELS_PER_PACK;
 					int currentLevelIndex = level - 1;
 					for (int l = currentLevelIndex - 1; l >= 0; l--)
 					{

@@ -117,8 +117,8 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	public int GetAllAccomplishedBadgeCount() {
 		int accomplishedBadgeCount = 0;
 		PlayerProfile playerProfile = PlayerProfile.Instance;
-		for (int region = 0; region < 4; ++region) {
-			for (int level = 0; level < 8; ++level) {
+		for (int region = 0; region < RegionLoader.NUMBER_OF_REGIONS; ++region) {
+			for (int level = 0; level < LevelLoader.NUMBER_OF_LEVELS_PER_PACK; ++level) {
 				for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
 					if(playerProfile.IsBadgeAccomplished(region, level, (Badge)b)){
 						++accomplishedBadgeCount;	
@@ -137,7 +137,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	public int GetAccomplishedBadgeCount(int region) {
 		int accomplishedBadgeCount = 0;
 		PlayerProfile playerProfile = PlayerProfile.Instance;
-		for (int level = 0; level < 8; ++level) {
+		for (int level = 0; level < LevelLoader.NUMBER_OF_LEVELS_PER_PACK; ++level) {
 			for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
 				if(playerProfile.IsBadgeAccomplished(region, level, (Badge)b)){
 					++accomplishedBadgeCount;	
@@ -148,13 +148,13 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	}
 	
 	public int GetBadgeCountPerRegion () {
-		return 8 * GetBadgeCountPerLevel();
+		return LevelLoader.NUMBER_OF_LEVELS_PER_PACK * GetBadgeCountPerLevel();
 	}
 	
 	public void AccomplishAllBadges () {
 		PlayerProfile playerProfile = PlayerProfile.Instance;
-		for (int region = 0; region < 4; ++region) {
-			for (int level = 0; level < 8; ++level) {
+		for (int region = 0; region < RegionLoader.NUMBER_OF_REGIONS; ++region) {
+			for (int level = 0; level < LevelLoader.NUMBER_OF_LEVELS_PER_PACK; ++level) {
 				for (int b = 0; b < GetBadgeCountPerLevel(); ++b) {
 					playerProfile.SetIsBadgeAccomplished(region, level, (Badge)b, true);
 				}
@@ -180,8 +180,8 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	private void _ResetBadges () {
 		System.Array Badges = Enum.GetValues(typeof(Badge));
 		PlayerProfile playerProfile = PlayerProfile.Instance;
-		for (int region = 0; region < 4; ++region) {
-			for (int level = 0; level < 8; ++level) {
+		for (int region = 0; region < RegionLoader.NUMBER_OF_REGIONS; ++region) {
+			for (int level = 0; level < LevelLoader.NUMBER_OF_LEVELS_PER_PACK; ++level) {
 				foreach (object o in Badges) {
 					Badge badge = (Badge)o;
 					playerProfile.SetIsBadgeAccomplished (region, level, badge, false);
@@ -258,7 +258,7 @@ public class BadgeManager : SingletonMonoBehaviour<BadgeManager> {
 	}
 	
 	public int GetOneDimensionalIndex(int region, int level) {
-		return level + region * 8;
+		return level + region * LevelLoader.NUMBER_OF_LEVELS_PER_PACK;
 	}
 	
 	public int GetBadgesRequiredForRegion(int regionIndex) {
