@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The level's edit state (issue 5). Plane (x, y) is at screen (512 + 76.8 x, 384 + 76.8 y).
+// The level's edit state. Plane (x, y) is at screen (512 + 76.8 x, 384 + 76.8 y).
 public class BuildTests : GameTest
 {
 	const string A = "204.8 384", O = "512 384", B = "819.2 384", Up = "512 460.8";

@@ -717,9 +717,9 @@ public class PlayerProfile : SingletonMonoBehaviour<PlayerProfile>
 		var savegameDirectory = SavegameController.GetPersistentDataPath();
 		for (int p = 0; p < STANDARD_NUMBER_OF_LEVEL_PACKS; p++)
 		{
-			var displayName = SavegameController.GetSavegameRegionPath(savegameDirectory, p);
-			Directory.Move(displayName, displayName + "_old");
-			Directory.CreateDirectory(displayName);
+			var regionPath = SavegameController.GetSavegameRegionPath(savegameDirectory, p);
+			Directory.Move(regionPath, regionPath + "_old");
+			Directory.CreateDirectory(regionPath);
 		}
 		foreach (var tableEntry in table)
 		{
